@@ -164,6 +164,9 @@ public class Player_Control : Photon.MonoBehaviour {
 							ControlMapTeam.In.GetComponent<PhotonView> ().RPC ("Kill_Blue",PhotonTargets.All);
 						}
 					}
+					if (player_status.player_kill != null) {
+						player_status.player_kill.GetComponent<PhotonView> ().RPC ("addkill", PhotonTargets.All);
+					}
 
 					Die ();
 				}
