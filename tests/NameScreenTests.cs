@@ -37,9 +37,12 @@ public class NameScreenTests : Play
 	[Fact]
 	public void TheNameAndRegionSetAreTheOnesTheMatchUses()
 	{
+		Open("room_name");
 		Match("type Bob", "region US", "click Btn_Online");
 		Assert.Equal("Bob", Local.player_name);
+		Assert.True(PhotonNetwork.inRoom && !PhotonNetwork.offlineMode);
 		Assert.Equal(CloudRegionCode.us, PhotonNetwork.CloudRegion);
+		Assert.Equal("1.0", PhotonNetwork.gameVersion);
 	}
 
 	[Fact]

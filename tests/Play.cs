@@ -29,12 +29,11 @@ public class Play
 		foreach (string act in acts) Example.Do(act);
 	}
 
-	// Name screen, offline, shop, start: a match with the local player in it.
-	protected static Player_Status Match(params string[] before)
+	// From the name screen: the acts there, then on through the shop into a match.
+	protected static Player_Status Match(params string[] acts)
 	{
-		Open("room_name");
-		Do(before);
-		Do("click Btn_Offline", "click BtnStartMap", "wait 0.2");
+		Do(acts);
+		Do("click BtnStartMap", "wait 0.2");
 		return Local;
 	}
 
