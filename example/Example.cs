@@ -15,6 +15,7 @@ public static class Example
 	const string Usage = "commands: click <method> [number|text] | type <name> | region EU|US|ASIA | hold <Horizontal|Vertical|Fire1> [value]"
 		+ " | release <axis> | mouse <x> <y> | stick <Move|Atk> <h> <v> | platform LinuxPlayer|Android|IPhonePlayer | internet on|off | wait <seconds> | show";
 	static bool ready;
+	static readonly Dictionary<string, GameObject> buttons = new Dictionary<string, GameObject>();
 
 	static void Main()
 	{
@@ -65,23 +66,29 @@ public static class Example
 				return;
 			default: Console.WriteLine(Usage); return;
 		}
+		string scene = Engine.scene;
 		Engine.Frame();
+		// a scene loaded at the end of the frame is started before the player can act in it
+		if (Engine.scene != scene) Engine.Frame();
 	}
 
 	static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
 
-	// A button runs the public method of that name on the scene's behaviours; a field or list it takes is the scene's own.
+	// A button runs the public method of that name on the scene's behaviours; a field or list it takes is
+	// the scene's own. A button the scene shows as an object is there only while that object is shown.
 	static void Click(string method, string arg)
 	{
-		foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>())
-		{
-			MethodInfo m = b.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-			if (m == null) continue;
-			Type type = m.GetParameters().Select(p => p.ParameterType).FirstOrDefault();
-			m.Invoke(b, type == null ? null : new[] { type == typeof(int) ? (object)int.Parse(arg) : type == typeof(string) ? arg
-				: Object.FindObjectsOfType<Component>().FirstOrDefault(type.IsInstanceOfType) });
-			return;
-		}
+		GameObject button;
+		if (!buttons.TryGetValue((method + " " + arg).Trim(), out button) || button.GetActive())
+			foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>())
+			{
+				MethodInfo m = b.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (m == null) continue;
+				Type type = m.GetParameters().Select(p => p.ParameterType).FirstOrDefault();
+				m.Invoke(b, type == null ? null : new[] { type == typeof(int) ? (object)int.Parse(arg) : type == typeof(string) ? arg
+					: Object.FindObjectsOfType<Component>().FirstOrDefault(type.IsInstanceOfType) });
+				return;
+			}
 		Console.WriteLine("no button " + method + " here");
 	}
 
@@ -203,14 +210,14 @@ public static class Example
 			shop.gun = Make("gun");
 			shop.hat = Make("hat");
 			foreach (GameObject preview in new[] { shop.ShowGun, shop.ShowHat, shop.gun, shop.hat }) preview.AddComponent<player_rotation>();
-			shop.btnGunLeft = Label("btnGunLeft", "<");
-			shop.btnGunRight = Label("btnGunRight", ">");
-			shop.btnHatLeft = Label("btnHatLeft", "<");
-			shop.btnHatRight = Label("btnHatRight", ">");
-			shop.btnSelectGun = Label("btnSelectGun", "Select", false);
-			shop.btnSelectHat = Label("btnSelectHat", "Select", false);
-			shop.btnGunBuy = Label("btnGunBuy", "Buy");
-			shop.btnHatBuy = Label("btnHatBuy", "Buy");
+			buttons["BtnGunRL -1"] = shop.btnGunLeft = Label("btnGunLeft", "<");
+			buttons["BtnGunRL 1"] = shop.btnGunRight = Label("btnGunRight", ">");
+			buttons["BtnHatRL -1"] = shop.btnHatLeft = Label("btnHatLeft", "<");
+			buttons["BtnHatRL 1"] = shop.btnHatRight = Label("btnHatRight", ">");
+			buttons["SelectGun"] = shop.btnSelectGun = Label("btnSelectGun", "Select", false);
+			buttons["SelectHat"] = shop.btnSelectHat = Label("btnSelectHat", "Select", false);
+			buttons["BtnBuyGun"] = shop.btnGunBuy = Label("btnGunBuy", "Buy");
+			buttons["BtnBuyHat"] = shop.btnHatBuy = Label("btnHatBuy", "Buy");
 			UIImg img = Add<UIImg>("UIImg");
 			img.Camera = Add<Camera>("PreviewCamera");
 			img.rawimg = Add<RawImage>("RawImage");

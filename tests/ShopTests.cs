@@ -45,7 +45,7 @@ public class ShopTests : Play
 		Assert.False(shop.btnGunBuy.activeSelf);
 		Do("click BtnGunRL -1");
 		Assert.False(shop.btnSelectGun.activeSelf || shop.btnGunLeft.activeSelf);
-		Do("click BtnHatRL 2");
+		Do("click BtnHatRL 1", "click BtnHatRL 1");
 		Assert.Equal("Hat2", Model(shop.hat));
 		Assert.Equal("100G", TextOf("btnHatBuy"));
 		Assert.False(shop.btnHatRight.activeSelf);
@@ -77,7 +77,7 @@ public class ShopTests : Play
 	public void EquippingSavesTheItemAndRebuildsThePreviews()
 	{
 		Shop_Player shop = Shop(300);
-		Do("click BtnGunRL 2", "click BtnBuyGun", "click SelectGun", "click BtnHatRL 1", "click BtnBuyHat", "click SelectHat");
+		Do("click BtnGunRL 1", "click BtnGunRL 1", "click BtnBuyGun", "click SelectGun", "click BtnHatRL 1", "click BtnBuyHat", "click SelectHat");
 		Assert.Equal(2, PlayerPrefs.GetInt("gun_sel"));
 		Assert.Equal(1, PlayerPrefs.GetInt("hat_sel"));
 		Assert.Equal("Gun2", Model(shop.ShowGun));
