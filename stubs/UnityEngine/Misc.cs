@@ -127,8 +127,8 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
-		public int width, height, depth;
-		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+		public int width, height;
+		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
 		public void Release() { }
 	}
 
