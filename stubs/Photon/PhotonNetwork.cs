@@ -71,7 +71,7 @@ public static class PhotonNetwork
 		get { return offline; }
 		set
 		{
-			if (value) Connected(offline = true);
+			if (value) Connected(true);
 			else if (offline) Disconnect();
 		}
 	}
