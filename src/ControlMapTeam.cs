@@ -36,7 +36,7 @@ public class ControlMapTeam : Photon.MonoBehaviour {
 			if (GameObject.FindGameObjectsWithTag ("Player").Length+GameObject.FindGameObjectsWithTag ("AI").Length < aimax) {
 				
 				object[] tmpObj = new object[4];
-				tmpObj [0] = GameObject.FindGameObjectsWithTag ("Player").Length % 2;
+				tmpObj [0] = (GameObject.FindGameObjectsWithTag ("Player").Length+GameObject.FindGameObjectsWithTag ("AI").Length) % 2;
 				tmpObj [1] = "Player"+Random.RandomRange(0,10000);
 
 				tmpObj [2] = Random.RandomRange (0, Scr_GameData.In.itemGun_ALL.Count);
@@ -68,14 +68,16 @@ public class ControlMapTeam : Photon.MonoBehaviour {
 
 	public static Vector3 RandomNavSphere (Vector3 randDirection, int layermask) { 
 		UnityEngine.AI.NavMeshHit hit; 
-		UnityEngine.AI.NavMesh.SamplePosition (randDirection, out hit, 100, layermask); 
+		if (!UnityEngine.AI.NavMesh.SamplePosition (randDirection, out hit, 100, layermask)) {
+			return randDirection;
+		}
 		  
 		return hit.position;
 	} 
 
 
 	private void SetTime(){
-		if (PhotonNetwork.inRoom&&PhotonNetwork.isMasterClient) {
+		if (PhotonNetwork.inRoom&&PhotonNetwork.isMasterClient&&time_game>0) {
 			time_game -= 1;
 			if (time_game == 120) {
 				PhotonNetwork.room.visible = false;

@@ -57,8 +57,10 @@ public class Player_Control : Photon.MonoBehaviour {
 		float h= UltimateJoystick.GetHorizontalAxis ("Move");
 		float v= UltimateJoystick.GetVerticalAxis("Move");
 		pos += (v * m_CamForward + h * m_Cam.right) * 15.0f;
-		if (Input.GetButton ("Horizontal") || Input.GetButton("Vertical")) {
+		if (UltimateJoystick.GetJoystickState ("Move")) {
 			anim.SetBool ("a_Move", true);
+		} else {
+			anim.SetBool ("a_Move", false);
 		}
 
 
@@ -106,6 +108,8 @@ public class Player_Control : Photon.MonoBehaviour {
 		pos += (v * m_CamForward + h * m_Cam.right) * 15.0f;
 		if (Input.GetButton ("Horizontal") || Input.GetButton("Vertical")) {
 			anim.SetBool ("a_Move", true);
+		} else {
+			anim.SetBool ("a_Move", false);
 		}
 
 

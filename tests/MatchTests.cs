@@ -45,6 +45,7 @@ public class MatchTests : Play
 		float x = me.transform.position.x;
 		Do("stick Move 1 0", "wait 0.5");
 		Assert.InRange(me.transform.position.x, x + 7, x + 9);
+		Assert.True(me.GetComponent<Animator>().GetBool("a_Move"));
 		Do("stick Move 0 0", "stick Atk 0 -1", "wait 1");
 		Assert.InRange(me.transform.eulerAngles.y, 178, 182);
 		Assert.True(me.player_amm < 20);
@@ -125,7 +126,7 @@ public class MatchTests : Play
 	[Theory]
 	[InlineData("click Btn_Offline", 7)]
 	[InlineData("click Btn_Online", 2)]
-	public void BotsJoinUntilThePlayersAndBotsNumberEightOfflineOrThreeOnline(string mode, int bots)
+	public void BotsJoinTurnAboutForEachTeamUntilThePlayersAndBotsNumberEightOfflineOrThreeOnline(string mode, int bots)
 	{
 		Open("room_name");
 		Match(mode);
@@ -133,7 +134,8 @@ public class MatchTests : Play
 		Assert.InRange(Bots.Length, 1, 2);
 		Do("wait 9");
 		Assert.Equal(bots, Bots.Length);
-		Assert.All(Bots, b => Assert.Equal((Color.blue, 15f), (b.color_team, b.transform.position.x)));
+		Assert.Equal(bots / 2, Bots.Count(b => b.color_team == Color.red));
+		Assert.All(Bots, b => Assert.Equal(b.color_team == Color.red ? -15f : 15f, b.transform.position.x));
 		Assert.All(Bots, b => Assert.Equal(1, b.Gun.transform.GetChildCount()));
 	}
 
