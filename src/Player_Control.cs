@@ -82,10 +82,10 @@ public class Player_Control : Photon.MonoBehaviour {
 
 		// Reload Gun
 		if (player_status.player_amm == 0) {
-			if (!IsInvoking ("RelaodGun")) {
+			if (!IsInvoking ("ReloadGun")) {
 				GameObject TxtReload = Instantiate (Resources.Load ("Amm_reload")) as GameObject;
 				TxtReload.transform.SetParent (UI_Player.In.panel_reload.transform, false);
-				Invoke ("RelaodGun", 2);
+				Invoke ("ReloadGun", 2);
 			}
 		}
 
@@ -131,16 +131,16 @@ public class Player_Control : Photon.MonoBehaviour {
 		}
 		// Reload Gun
 		if (player_status.player_amm == 0) {
-			if (!IsInvoking ("RelaodGun")) {
+			if (!IsInvoking ("ReloadGun")) {
 				GameObject TxtReload = Instantiate (Resources.Load ("Amm_reload")) as GameObject;
 				TxtReload.transform.SetParent (UI_Player.In.panel_reload.transform, false);
-				Invoke ("RelaodGun", 2);
+				Invoke ("ReloadGun", 2);
 			}
 		}
 	}
 
 
-	private void RelaodGun(){
+	private void ReloadGun(){
 		//Reload
 		player_status.player_amm = GetComponentInChildren<Player_Gun> ().AmmMax;
 		//Set Gun Base
