@@ -5,14 +5,14 @@ using UnityEngine.SceneManagement;
 
 public class SceneLoader : MonoBehaviour 
 {
-	public static SceneLoader instant;
+	public static SceneLoader instance;
     public GameObject panel_loading;
 	public static SceneLoader In{
-		get{ return instant;}
+		get{ return instance;}
 	}
 
 
-    void Start() { instant = this;}
+    void Start() { instance = this;}
     public void LoadScene(string scene)
 	{
 		StartCoroutine (AsynchronousLoad (scene));
