@@ -66,9 +66,9 @@ public class Player_Status : Photon.MonoBehaviour {
 
 
 	[PunRPC]
-	public void UseGun(int arg0, PhotonMessageInfo info)
+	public void UseGun(int gunIndex, PhotonMessageInfo info)
 	{
-		if (arg0 < 0 || arg0 >= Scr_GameData.In.itemGun_ALL.Count) {
+		if (gunIndex < 0 || gunIndex >= Scr_GameData.In.itemGun_ALL.Count) {
 			return;
 		}
 		
@@ -77,7 +77,7 @@ public class Player_Status : Photon.MonoBehaviour {
 		}
 
 		// Gun use
-		GunUse = arg0;
+		GunUse = gunIndex;
 
 		GameObject obj = (GameObject)Instantiate(Scr_GameData.In.itemGun_ALL[GunUse].obj);
 		obj.transform.SetParent (Gun.transform, false);

@@ -148,14 +148,14 @@ public class Shop_Player : MonoBehaviour {
     }
 
     /// <summary>
-    /// arg0 is the step. With 4 guns at index 3, +1 gives 4, clamped back to 3, and the right arrow
-    /// hides.
+    /// step is added to the index. With 4 guns at index 3, +1 gives 4, clamped back to 3, and the
+    /// right arrow hides.
     /// </summary>
-    public void BtnGunRL(int arg0)
+    public void BtnGunRL(int step)
     {
         
         Destroy(gun.transform.GetChild(0).gameObject);
-        int_gun = int_gun + arg0;
+        int_gun = int_gun + step;
 
         // Both arrows are shown first, then the clamps hide whichever end was reached.
         btnGunLeft.active = true;
@@ -198,10 +198,10 @@ public class Shop_Player : MonoBehaviour {
 
     }
 
-    public void BtnHatRL(int arg0)
+    public void BtnHatRL(int step)
     {
         Destroy(hat.transform.GetChild(0).gameObject);
-        int_hat = int_hat + arg0;
+        int_hat = int_hat + step;
 
         btnHatLeft.active = true;
         btnHatRight.active = true;

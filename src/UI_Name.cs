@@ -33,14 +33,14 @@ public class UI_Name : MonoBehaviour
             dropdown.value = 2;
         }
     }
-    public void SetSvPhoton(Dropdown arg0)
+    public void SetSvPhoton(Dropdown region)
     {
         // Stores the option's label text, so labels must match the strings Start compares.
-        Scr_GameData.In.SVPhoton = arg0.options[arg0.value].text;
+        Scr_GameData.In.SVPhoton = region.options[region.value].text;
     }
-    public void SetName(InputField arg0)
+    public void SetName(InputField input)
     {
-        PlayerPrefs.SetString("name", arg0.text);
+        PlayerPrefs.SetString("name", input.text);
     }
     public void Btn_Online()
     {
