@@ -43,21 +43,21 @@ public class ControlMapTeam : Photon.MonoBehaviour {
 				tmpObj [3] = Random.RandomRange (0, Scr_GameData.In.itemHat_ALL.Count);
 
 				if ((int)tmpObj [0] == 0) {
-					Vector3 spawn1 = GameObject.FindGameObjectsWithTag ("Red") [Random.RandomRange(0,GameObject.FindGameObjectsWithTag("Red").Length)].transform.position;
-					PhotonNetwork.InstantiateSceneObject ("AI01", spawn1, Quaternion.identity, 0, tmpObj);
+					Vector3 spawn = GameObject.FindGameObjectsWithTag ("Red") [Random.RandomRange(0,GameObject.FindGameObjectsWithTag("Red").Length)].transform.position;
+					PhotonNetwork.InstantiateSceneObject ("AI01", spawn, Quaternion.identity, 0, tmpObj);
 				}else {
-					Vector3 spawn1 = GameObject.FindGameObjectsWithTag ("Blue") [Random.RandomRange(0,GameObject.FindGameObjectsWithTag("Blue").Length)].transform.position;
-					PhotonNetwork.InstantiateSceneObject ("AI01", spawn1, Quaternion.identity, 0, tmpObj);
+					Vector3 spawn = GameObject.FindGameObjectsWithTag ("Blue") [Random.RandomRange(0,GameObject.FindGameObjectsWithTag("Blue").Length)].transform.position;
+					PhotonNetwork.InstantiateSceneObject ("AI01", spawn, Quaternion.identity, 0, tmpObj);
 				}
 			}
 			// item drop
 			if (GameObject.FindGameObjectsWithTag ("ItemDrop").Length < 5) {
-				object[] tmpObjZ = new object[1];
-				tmpObjZ [0] = Random.RandomRange (1,Scr_GameData.In.itemGun_ALL.Count);
+				object[] tmpObj = new object[1];
+				tmpObj [0] = Random.RandomRange (1,Scr_GameData.In.itemGun_ALL.Count);
 
-				Vector3 spawn1 = new Vector3(Random.Range(-ConnectGame.In.MapSize.x,ConnectGame.In.MapSize.x), 1,Random.Range(-ConnectGame.In.MapSize.y,ConnectGame.In.MapSize.y));
+				Vector3 spawn = new Vector3(Random.Range(-ConnectGame.In.MapSize.x,ConnectGame.In.MapSize.x), 1,Random.Range(-ConnectGame.In.MapSize.y,ConnectGame.In.MapSize.y));
 
-						PhotonNetwork.InstantiateSceneObject ("Item_Drop", RandomNavSphere(spawn1,-1), Quaternion.identity, 0, tmpObjZ);
+						PhotonNetwork.InstantiateSceneObject ("Item_Drop", RandomNavSphere(spawn,-1), Quaternion.identity, 0, tmpObj);
 
 			}
 

@@ -5,20 +5,20 @@ public class ItemDrop : Photon.MonoBehaviour {
 	public GameObject model;
 	// Use this for initialization
 	void Start () {
-		object[] tmpObjA = photonView.instantiationData;
+		object[] tmpObj = photonView.instantiationData;
 
-		if(tmpObjA!=null){
-			itemNum = (int)tmpObjA [0];
+		if(tmpObj!=null){
+			itemNum = (int)tmpObj [0];
 
-			GameObject zz = Instantiate (Scr_GameData.In.itemGun_ALL[itemNum].obj,Vector3.zero,Quaternion.identity);
-			zz.GetComponent<Player_Gun> ().enabled = false;
-			zz.transform.SetParent (model.transform, false);
+			GameObject gunModel = Instantiate (Scr_GameData.In.itemGun_ALL[itemNum].obj,Vector3.zero,Quaternion.identity);
+			gunModel.GetComponent<Player_Gun> ().enabled = false;
+			gunModel.transform.SetParent (model.transform, false);
 		}else {
 			itemNum = 1;
 
-			GameObject zz = Instantiate (Scr_GameData.In.itemGun_ALL[itemNum].obj,Vector3.zero,Quaternion.identity);
-			zz.GetComponent<Player_Gun> ().enabled = false;
-			zz.transform.SetParent (model.transform, false);
+			GameObject gunModel = Instantiate (Scr_GameData.In.itemGun_ALL[itemNum].obj,Vector3.zero,Quaternion.identity);
+			gunModel.GetComponent<Player_Gun> ().enabled = false;
+			gunModel.transform.SetParent (model.transform, false);
 		}
 	}
 

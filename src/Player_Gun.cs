@@ -28,15 +28,15 @@ public class Player_Gun : MonoBehaviour {
 					Destroy ((Instantiate (Resources.Load ("Sound_Gun"), transform.position, Quaternion.identity) as GameObject).gameObject, 3);
 				}
 					delay_time = reload_time + Time.time;
-					GameObject projectile81 = Instantiate (Resources.Load ("Amm"), make_gun[Random.RandomRange(0,make_gun.Length)].transform.position, player_ref.transform.rotation) as GameObject;
+					GameObject projectile = Instantiate (Resources.Load ("Amm"), make_gun[Random.RandomRange(0,make_gun.Length)].transform.position, player_ref.transform.rotation) as GameObject;
 					// Set
-					projectile81.GetComponent<ScrAmm> ().Player_ref = player_ref;
-					projectile81.GetComponent<ScrAmm> ().atk = Atk;
+					projectile.GetComponent<ScrAmm> ().Player_ref = player_ref;
+					projectile.GetComponent<ScrAmm> ().atk = Atk;
 					// Spread
-					projectile81.transform.Rotate (0,Random.Range(-7,7),0);
-					projectile81.GetComponent<Rigidbody> ().AddForce (projectile81.transform.forward * 8000);
+					projectile.transform.Rotate (0,Random.Range(-7,7),0);
+					projectile.GetComponent<Rigidbody> ().AddForce (projectile.transform.forward * 8000);
 					// end
-					Destroy (projectile81, 3f);
+					Destroy (projectile, 3f);
 				
 			}
 		} else {

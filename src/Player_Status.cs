@@ -44,13 +44,13 @@ public class Player_Status : Photon.MonoBehaviour {
 
 		GunUse = GunBegin;
 		//Set Gun + Hat
-		GameObject obj = (GameObject)Instantiate(Scr_GameData.In.itemGun_ALL[GunBegin].obj);
-		obj.transform.SetParent (Gun.transform, false);
+		GameObject gunObj = (GameObject)Instantiate(Scr_GameData.In.itemGun_ALL[GunBegin].obj);
+		gunObj.transform.SetParent (Gun.transform, false);
 
-		player_amm = obj.GetComponent<Player_Gun> ().AmmMax;
+		player_amm = gunObj.GetComponent<Player_Gun> ().AmmMax;
 
-		GameObject obj2 = (GameObject)Instantiate(Scr_GameData.In.itemHat_ALL[HatUse].obj);
-		obj2.transform.SetParent (Hat.transform, false);
+		GameObject hatObj = (GameObject)Instantiate(Scr_GameData.In.itemHat_ALL[HatUse].obj);
+		hatObj.transform.SetParent (Hat.transform, false);
 
 		//Name
 		txt_name.color = color_team;
@@ -120,8 +120,8 @@ public class Player_Status : Photon.MonoBehaviour {
 				}
 
 			for (int i = 0; i < 2; i++) {
-				GameObject obj3 = Instantiate (Resources.Load ("CubeBlood"), transform.position, Random.rotation) as GameObject;
-				Destroy (obj3,2);
+				GameObject blood = Instantiate (Resources.Load ("CubeBlood"), transform.position, Random.rotation) as GameObject;
+				Destroy (blood,2);
 			}
 			}
 

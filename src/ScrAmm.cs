@@ -14,8 +14,8 @@ public class ScrAmm : MonoBehaviour {
 	void OnCollisionEnter(Collision collision)
 	{
 			for (int i = 0; i < 2; i++) {
-				GameObject obj3 = Instantiate (Resources.Load ("Cube"), transform.position, Random.rotation) as GameObject;
-				Destroy (obj3,1.5f);
+				GameObject cube = Instantiate (Resources.Load ("Cube"), transform.position, Random.rotation) as GameObject;
+				Destroy (cube,1.5f);
 			}
 			Destroy (gameObject);
 	}

@@ -89,8 +89,8 @@ public class Shop_Player : MonoBehaviour {
     /// </summary>
     public void ShowModelGun()
     {
-        int GunGo = (PlayerPrefs.HasKey("gun_sel")) ? PlayerPrefs.GetInt("gun_sel") : 0;
-        int HatGo = (PlayerPrefs.HasKey("hat_sel")) ? PlayerPrefs.GetInt("hat_sel") : 0;
+        int GunSel = (PlayerPrefs.HasKey("gun_sel")) ? PlayerPrefs.GetInt("gun_sel") : 0;
+        int HatSel = (PlayerPrefs.HasKey("hat_sel")) ? PlayerPrefs.GetInt("hat_sel") : 0;
         // Destroy takes effect at frame end, and only child 0 is removed, so each holder must keep
         // one preview.
         if (ShowGun.transform.GetChildCount() > 0)
@@ -102,13 +102,13 @@ public class Shop_Player : MonoBehaviour {
             Destroy(ShowHat.transform.GetChild(0).gameObject);
         }
 
-        GameObject GunObj = Instantiate(Scr_GameData.In.itemGun_ALL[GunGo].obj, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject GunObj = Instantiate(Scr_GameData.In.itemGun_ALL[GunSel].obj, Vector3.zero, Quaternion.identity) as GameObject;
         GunObj.GetComponent<Player_Gun>().enabled = false;
         GunObj.transform.SetParent(ShowGun.transform, false);
         GunObj.layer = LayerMask.NameToLayer("Model");
         GunObj.GetComponentInChildren<MeshRenderer>().gameObject.layer = LayerMask.NameToLayer("Model");
 
-        GameObject HatObj = Instantiate(Scr_GameData.In.itemHat_ALL[HatGo].obj, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject HatObj = Instantiate(Scr_GameData.In.itemHat_ALL[HatSel].obj, Vector3.zero, Quaternion.identity) as GameObject;
 
         HatObj.transform.SetParent(ShowHat.transform, false);
         HatObj.layer = LayerMask.NameToLayer("Model");

@@ -22,22 +22,20 @@ public class Table : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (PhotonNetwork.inRoom) {
-			List<Table_score> Item = new List<Table_score> ();
+			List<Table_score> scores = new List<Table_score> ();
 
 
 
 				foreach (GameObject player in GameObject.FindGameObjectsWithTag("Player")) {
 					if (player.transform.GetComponent<Player_Status> ()) {
-					int s = player.transform.GetComponent<Player_Status> ().player_score;
-					string xstr = player.transform.GetComponent<Player_Status> ().player_name;
-					Color ccc = player.transform.GetComponent<Player_Status> ().color_team;
-					Item.Add (new Table_score { info_player = xstr, score = s, color=ccc});
+					Player_Status status = player.transform.GetComponent<Player_Status> ();
+					scores.Add (new Table_score { info_player = status.player_name, score = status.player_score, color = status.color_team});
 					}
 				}
 
 
 
-				IOrderedEnumerable<Table_score> items = Item.OrderByDescending(s => s.score);
+				IOrderedEnumerable<Table_score> items = scores.OrderByDescending(s => s.score);
 			int i=0;
 
 				for (i = 0; i < items.Count(); i++) {
