@@ -22,7 +22,7 @@ public class Player_Control : Photon.MonoBehaviour {
 		anim = GetComponentInChildren<Animator> ();
 		// init controller
 		if (!photonView.isMine ) {
-			GetComponent<Player_Control> ().enabled = false;
+			enabled = false;
 		} else {
 			//Mobile
 			if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) {

@@ -25,7 +25,7 @@ public class Player_Gun : MonoBehaviour {
 			if (Time.time > delay_time) {
 				if (player_ref.GetComponent<PhotonView> ().isMine&&!player_ref.GetComponent<Player_Status> ().AI) {
 					//Effect Sound
-					Destroy ((Instantiate (Resources.Load ("Sound_Gun"), transform.position, Quaternion.identity) as GameObject).gameObject, 3);
+					Destroy (Instantiate (Resources.Load ("Sound_Gun"), transform.position, Quaternion.identity), 3);
 				}
 					delay_time = reload_time + Time.time;
 					GameObject projectile = Instantiate (Resources.Load ("Amm"), make_gun[Random.RandomRange(0,make_gun.Length)].transform.position, player_ref.transform.rotation) as GameObject;

@@ -44,12 +44,12 @@ public class Player_Status : Photon.MonoBehaviour {
 
 		GunUse = GunBegin;
 		//Set Gun + Hat
-		GameObject gunObj = (GameObject)Instantiate(Scr_GameData.In.itemGun_ALL[GunBegin].obj);
+		GameObject gunObj = Instantiate(Scr_GameData.In.itemGun_ALL[GunBegin].obj);
 		gunObj.transform.SetParent (Gun.transform, false);
 
 		player_amm = gunObj.GetComponent<Player_Gun> ().AmmMax;
 
-		GameObject hatObj = (GameObject)Instantiate(Scr_GameData.In.itemHat_ALL[HatUse].obj);
+		GameObject hatObj = Instantiate(Scr_GameData.In.itemHat_ALL[HatUse].obj);
 		hatObj.transform.SetParent (Hat.transform, false);
 
 		//Name
@@ -79,7 +79,7 @@ public class Player_Status : Photon.MonoBehaviour {
 		// Gun use
 		GunUse = gunIndex;
 
-		GameObject obj = (GameObject)Instantiate(Scr_GameData.In.itemGun_ALL[GunUse].obj);
+		GameObject obj = Instantiate(Scr_GameData.In.itemGun_ALL[GunUse].obj);
 		obj.transform.SetParent (Gun.transform, false);
 
 		player_amm = obj.GetComponent<Player_Gun>().AmmMax;
@@ -111,8 +111,8 @@ public class Player_Status : Photon.MonoBehaviour {
 				if(finalAmm.Player_ref !=gameObject){
 					//base here
 					if(finalAmm.Player_ref.GetComponent<Player_Status> ().color_team != color_team || color_team == Color.white){
-						player_kill = collision.transform.GetComponent<ScrAmm> ().Player_ref;
-						GetComponent<Player_Status> ().player_hp -= finalAmm.atk;
+						player_kill = finalAmm.Player_ref;
+						player_hp -= finalAmm.atk;
 						if (photonView.isMine && !AI) {
 							Debug.Log ("ATK#$%#$%");
 						}

@@ -62,7 +62,7 @@ public class Shop_Player : MonoBehaviour {
             btnHatLeft.active = false;
         }
 
-        GameObject g = (GameObject)Instantiate(Scr_GameData.In.itemGun_ALL[int_gun].obj, Vector3.zero, Quaternion.identity);
+        GameObject g = Instantiate(Scr_GameData.In.itemGun_ALL[int_gun].obj, Vector3.zero, Quaternion.identity);
         // Disabled so the preview copy does not run its Player_Gun logic.
         g.GetComponent<Player_Gun>().enabled = false;
         g.transform.SetParent(gun.transform, false);
@@ -71,7 +71,7 @@ public class Shop_Player : MonoBehaviour {
         // contain a MeshRenderer or this throws.
         g.GetComponentInChildren<MeshRenderer>().gameObject.layer = LayerMask.NameToLayer("Model");
 
-        GameObject h = (GameObject)Instantiate(Scr_GameData.In.itemHat_ALL[int_hat].obj, Vector3.zero, Quaternion.identity);
+        GameObject h = Instantiate(Scr_GameData.In.itemHat_ALL[int_hat].obj, Vector3.zero, Quaternion.identity);
 
         h.transform.SetParent(hat.transform, false);
         h.layer = LayerMask.NameToLayer("Model");
@@ -102,13 +102,13 @@ public class Shop_Player : MonoBehaviour {
             Destroy(ShowHat.transform.GetChild(0).gameObject);
         }
 
-        GameObject GunObj = Instantiate(Scr_GameData.In.itemGun_ALL[GunSel].obj, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject GunObj = Instantiate(Scr_GameData.In.itemGun_ALL[GunSel].obj, Vector3.zero, Quaternion.identity);
         GunObj.GetComponent<Player_Gun>().enabled = false;
         GunObj.transform.SetParent(ShowGun.transform, false);
         GunObj.layer = LayerMask.NameToLayer("Model");
         GunObj.GetComponentInChildren<MeshRenderer>().gameObject.layer = LayerMask.NameToLayer("Model");
 
-        GameObject HatObj = Instantiate(Scr_GameData.In.itemHat_ALL[HatSel].obj, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject HatObj = Instantiate(Scr_GameData.In.itemHat_ALL[HatSel].obj, Vector3.zero, Quaternion.identity);
 
         HatObj.transform.SetParent(ShowHat.transform, false);
         HatObj.layer = LayerMask.NameToLayer("Model");
@@ -173,7 +173,7 @@ public class Shop_Player : MonoBehaviour {
 
 
 
-        GameObject g = (GameObject)Instantiate(Scr_GameData.In.itemGun_ALL[int_gun].obj, Vector3.zero, Quaternion.identity);
+        GameObject g = Instantiate(Scr_GameData.In.itemGun_ALL[int_gun].obj, Vector3.zero, Quaternion.identity);
         g.GetComponent<Player_Gun>().enabled = false;
         g.transform.SetParent(gun.transform, false);
         g.layer = LayerMask.NameToLayer("Model");
@@ -217,7 +217,7 @@ public class Shop_Player : MonoBehaviour {
         }
 
 
-        GameObject h = (GameObject)Instantiate(Scr_GameData.In.itemHat_ALL[int_hat].obj, Vector3.zero, Quaternion.identity);
+        GameObject h = Instantiate(Scr_GameData.In.itemHat_ALL[int_hat].obj, Vector3.zero, Quaternion.identity);
 
         h.transform.SetParent(hat.transform, false); 
         h.layer = LayerMask.NameToLayer("Model");
