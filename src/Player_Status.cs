@@ -107,12 +107,12 @@ public class Player_Status : Photon.MonoBehaviour {
 			// Avoid Kill SelfKill
 			if(collision.transform.GetComponent<ScrAmm> ().Player_ref !=null)
             {
-                ScrAmm finalAmm = collision.transform.GetComponent<ScrAmm>();
-				if(finalAmm.Player_ref !=gameObject){
+                ScrAmm amm = collision.transform.GetComponent<ScrAmm>();
+				if(amm.Player_ref !=gameObject){
 					//base here
-					if(finalAmm.Player_ref.GetComponent<Player_Status> ().color_team != color_team || color_team == Color.white){
-						player_kill = finalAmm.Player_ref;
-						player_hp -= finalAmm.atk;
+					if(amm.Player_ref.GetComponent<Player_Status> ().color_team != color_team || color_team == Color.white){
+						player_kill = amm.Player_ref;
+						player_hp -= amm.atk;
 						if (photonView.isMine && !AI) {
 							Debug.Log ("ATK#$%#$%");
 						}
