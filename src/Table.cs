@@ -27,8 +27,8 @@ public class Table : MonoBehaviour {
 
 
 				foreach (GameObject player in GameObject.FindGameObjectsWithTag("Player")) {
-					if (player.transform.GetComponent<Player_Status> ()) {
 					Player_Status status = player.transform.GetComponent<Player_Status> ();
+					if (status) {
 					scores.Add (new Table_score { info_player = status.player_name, score = status.player_score, color = status.color_team});
 					}
 				}
